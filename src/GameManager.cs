@@ -114,9 +114,9 @@ public class GameManager : MonoBehaviour
 
 	public void TryAgain()
 	{
-		// Only the win menu is hidden here, so a retry started from another menu leaves that menu
-		// active.
 		m_WinMenu.SetActive(false);
+		m_LoseMenu.SetActive(false);
+		m_MultipleWin.SetActive(false);
 		m_MapGenerator.Generate();
 		m_CanLose = true;
 	}

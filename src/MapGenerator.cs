@@ -69,9 +69,10 @@ public class MapGenerator : MonoBehaviour
      */
 	private void LoadFaces()
 	{
-		// Loads every sprite under Faces, subfolders included, so the special sprite in Faces/Xav
-		// can also appear as an ordinary face.
+		// Loads every sprite under Faces, subfolders included, then leaves out the special sprite
+		// in Faces/Xav so that no ordinary face is named like PelraTix.
 		Sprite[] sprites = Resources.LoadAll<Sprite>("Faces");
+		sprites = System.Array.FindAll(sprites, _sprite => _sprite.name != "PelraTix");
 
 		// Each face plus the special face takes one spawn spot, so this needs at least
 		// m_FaceNumber + 1 children; with the default 100 that is 101.

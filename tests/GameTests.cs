@@ -32,6 +32,7 @@ public class GameTests
 		Assert.Equal(101, Scene.Shown().Length);
 		Assert.Equal(101, sprites.Select(_obj => _obj.transform.position).Distinct().Count());
 		Assert.Equal("PelraTix", Assert.Single(sprites, _obj => _obj.transform.position.z < 0f).name);
+		Assert.Single(sprites, _obj => _obj.name == "PelraTix");
 	}
 
 	[Fact]

@@ -112,7 +112,7 @@ public class MapGenerator : MonoBehaviour
 
 
 			// Add collider
-			PolygonCollider2D tempCollid = tempFace.AddComponent<PolygonCollider2D>();
+			tempFace.AddComponent<PolygonCollider2D>();
 
 			m_Faces.Add(tempFace);
 		}
@@ -155,7 +155,7 @@ public class MapGenerator : MonoBehaviour
 		m_PelraTix.transform.position = pos;
 
 		// Add collider
-		PolygonCollider2D tempCollid = m_PelraTix.AddComponent<PolygonCollider2D>();
+		m_PelraTix.AddComponent<PolygonCollider2D>();
 	}
 	#endregion
 }

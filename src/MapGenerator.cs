@@ -106,8 +106,8 @@ public class MapGenerator : MonoBehaviour
 			tempFace.transform.Rotate(0f, 0f, Random.Range(0f, 360f));
 
 			// Resize at random scale
-			float ranSiz = Random.Range(0.2f, 0.4f);
-			tempFace.transform.localScale = new Vector3(ranSiz, ranSiz, 1f);
+			float randomScale = Random.Range(0.2f, 0.4f);
+			tempFace.transform.localScale = new Vector3(randomScale, randomScale, 1f);
 
 
 
@@ -144,8 +144,8 @@ public class MapGenerator : MonoBehaviour
 		m_PelraTix.transform.Rotate(0f, 0f, Random.Range(0f, 360f));
 
 		// Resize at random scale
-		float ranSiz = Random.Range(0.1f, 0.3f);
-		m_PelraTix.transform.localScale = new Vector3(ranSiz, ranSiz, 1f);
+		float randomScale = Random.Range(0.1f, 0.3f);
+		m_PelraTix.transform.localScale = new Vector3(randomScale, randomScale, 1f);
 
 		// Get random position
 		Vector3 pos = GetValidPosition();
